@@ -1,0 +1,1 @@
+<%@ Application Inherits="CrimePred.WebApp.MvcApplication" Language="C#" %>
