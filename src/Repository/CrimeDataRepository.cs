@@ -23,8 +23,9 @@ namespace CrimePred.Repository
         public List<CrimeCount> GetCrimeCounts()
         {
             var rows = Read("Crimes.csv");
+            var months = rows[0].Skip(2).Select(m => DateTime.Parse(m + "-01", InvariantCulture)).ToArray();
             return rows.Skip(1).SelectMany(r => r.Skip(2).Select((count, i) => new CrimeCount
-            { PoliceForceId = int.Parse(r[0]), CrimeTypeId = int.Parse(r[1]), Month = DateTime.Parse(rows[0][i + 2] + "-01", InvariantCulture), Count = int.Parse(count) })).ToList();
+            { PoliceForceId = int.Parse(r[0]), CrimeTypeId = int.Parse(r[1]), Month = months[i], Count = int.Parse(count) })).ToList();
         }
 
         private static List<string[]> Read(string file)
