@@ -25,7 +25,7 @@ namespace CrimePred.WebApp.Controllers
         {
             List<MarkerModel> finalResult = new List<MarkerModel>();
             List<string> id = new List<string>();
-            foreach (string ctid in result.PoliceForceId)
+            foreach (string ctid in result.PoliceForceId ?? new List<string>())
             {
                 int policeforceid = int.Parse(ctid);
                 List<int> CrimeType = new List<int>();
@@ -96,12 +96,13 @@ namespace CrimePred.WebApp.Controllers
             ForcastedResult.Clear();
 
 
-            foreach (string id2 in result.CrimeTypeId)
+            foreach (string id2 in result.CrimeTypeId ?? new List<string>())
             {
                 ctid = int.Parse(id2);
                 break;
             }
-           
+            if (ctid == null)
+                return Json(ForcastedResult, JsonRequestBehavior.AllowGet);
             var data = _crimeService.GetPrediction(ctid.Value);
 
             DateTime lastDataDate = new DateTime(2017, 8, 1);
@@ -114,7 +115,7 @@ namespace CrimePred.WebApp.Controllers
                 {
                     foreach (var item in data)
                     {
-                        ForecastResult firstPrediction = ForecastCrimes(item.policeForceId, item.predictions, ctid.Value, result.fromDate.Value);
+                        ForecastResult firstPrediction = ForecastCrimes(item.policeForceId, item.predictions, ctid.Value, fromDate.AddMonths(s));
                         ForcastedResult.Add(firstPrediction);
                     }
                 }
@@ -123,9 +124,9 @@ namespace CrimePred.WebApp.Controllers
                     foreach (var item in data)
                     {
                         List<double> observations = item.predictions.ToList();
-                        ForecastResult previous = ForcastedResult.First(x => x.crimeTypeId == ctid && x.policeForceId == item.policeForceId);
+                        ForecastResult previous = ForcastedResult.Last(x => x.crimeTypeId == ctid && x.policeForceId == item.policeForceId);
                         observations.Add(previous.prediction);
-                        ForecastResult nextPrediction = ForecastCrimes(item.policeForceId, observations.ToArray(), ctid.Value, result.fromDate.Value);
+                        ForecastResult nextPrediction = ForecastCrimes(item.policeForceId, observations.ToArray(), ctid.Value, fromDate.AddMonths(s));
                         ForcastedResult.Add(nextPrediction);
                     }
                 }
