@@ -15,26 +15,24 @@ namespace CrimePred.WebApp.Controllers
     {
         private ICrimeDataService _crimeService;
 
-        public HomeController(ICrimeDataService crimeserivce)
+        public HomeController(ICrimeDataService crimeService)
         {
-            _crimeService = crimeserivce;
+            _crimeService = crimeService;
         }
 
         [HttpGet]
         public ActionResult SearchCrimes(SearchCrimeViewModel result)
         {
             List<MarkerModel> finalResult = new List<MarkerModel>();
-            List<string> id = new List<string>();
-            foreach (string ctid in result.PoliceForceId ?? new List<string>())
+            foreach (string forceId in result.PoliceForceId ?? new List<string>())
             {
-                int policeforceid = int.Parse(ctid);
+                int policeforceid = int.Parse(forceId);
                 List<int> CrimeType = new List<int>();
                 if (result.CrimeTypeId != null)
                 {
-                    foreach (string id2 in result.CrimeTypeId)
+                    foreach (string id in result.CrimeTypeId)
                     {
-                        int CrimeTypeId = int.Parse(id2);
-                        CrimeType.Add(CrimeTypeId);
+                        CrimeType.Add(int.Parse(id));
                     }
                 }
                 if (CrimeType.Count > 0)
