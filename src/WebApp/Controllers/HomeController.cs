@@ -73,7 +73,7 @@ namespace CrimePred.WebApp.Controllers
                     List<ForecastResult> forcastedResult = new List<ForecastResult>();
 
                     Session["ForcastedResult"] = forcastedResult;
-                    return (List<ForecastResult>)Session["ForcastedResult"];
+                    return forcastedResult;
                 }
                 else
                 {
@@ -94,9 +94,9 @@ namespace CrimePred.WebApp.Controllers
             ForcastedResult.Clear();
 
 
-            foreach (string id2 in result.CrimeTypeId ?? new List<string>())
+            foreach (string id in result.CrimeTypeId ?? new List<string>())
             {
-                ctid = int.Parse(id2);
+                ctid = int.Parse(id);
                 break;
             }
             if (ctid == null)
@@ -129,15 +129,11 @@ namespace CrimePred.WebApp.Controllers
                     }
                 }
             }
-            List<ForecastResult> result2 = ForcastedResult.ToList();
-            var jsonResult = Json(result2, JsonRequestBehavior.AllowGet);
-
-            return jsonResult;
+            return Json(ForcastedResult.ToList(), JsonRequestBehavior.AllowGet);
         }
 
         private ForecastResult ForecastCrimes(int policeForceId, double[] obs, int cid, DateTime d)
         {
-          
             ArimaModel model = new ArimaModel(obs, 4, 1, 2);
             model.Compute();
             Vector<double> forecast = model.Forecast(3);
@@ -151,7 +147,7 @@ namespace CrimePred.WebApp.Controllers
             double delta1 = 0;
             double result1 = 0;
 
-            List <double>resultValues = new List<double>();
+            List<double> resultValues = new List<double>();
             var firstz = Final[0];
             var firstValue = obs[obs.Length - 3];
             delta = firstValue - firstz;
@@ -170,10 +166,6 @@ namespace CrimePred.WebApp.Controllers
                     break;
                 }
             }
-            List<double> obsList = obs.ToList<double>();
-            obsList.RemoveAt(obsList.Count - 1);
-            obsList.Add(resultValues[1]);
-            obs = obsList.ToArray();
             ForecastResult fr = new ForecastResult();
             fr.crimeTypeId = cid;
             fr.date = d;
